@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no behaviour of its own; both callbacks are empty.
+/// </summary>
+public class CompanyInformation : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+
+    void Update()
+    {
+
+    }
+}

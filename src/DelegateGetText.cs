@@ -1,0 +1,4 @@
+/// <summary>
+/// 获取文本框内容代理
+/// </summary>
+public delegate void DelegateGetText();

@@ -53,8 +53,8 @@ public class EnterContrastWindow : MonoBehaviour {
         contrastImgs[1].gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         foreach (var item in JsonData.contrastTexture)
         {
-            DownImage(JsonData.IP + item.Value.mt.OriginalImgUrl,item.Value.mt);
-            dirUrl.Add(JsonData.IP + item.Value.mt.OriginalImgUrl , item.Key);
+            DownImage(JsonData.IP + item.Value.mt.OriginalImgUrl.Split(',')[0],item.Value.mt);
+            dirUrl.Add(JsonData.IP + item.Value.mt.OriginalImgUrl.Split(',')[0] , item.Key);
             // Every entry overwrites the pro/flo visibility, so the last entry decides it. A
             // non-null SampleName shows pro, a null one shows flo.
             if (item.Value.mt.SampleName != null)

@@ -159,7 +159,7 @@ public class ImageManager : MonoSingleton<ImageManager>
     {
         if (nowCache != null)
         {
-            DownImage(JsonData.IP + nowCache.url, nowCache.mt);
+            DownImage(nowCache.url, nowCache.mt);
         }
     }
 
@@ -231,15 +231,15 @@ public class ImageManager : MonoSingleton<ImageManager>
 
     /// <summary>
     /// Runs once per finished download. bigMaps follows the order the callbacks arrive in, and the
-    /// newest arrival becomes the shown image.
+    /// image at step stays the shown one.
     /// </summary>
     void DownData(DownLoadManager.DownCache data)
     {
 
         bigMaps.Add(data);
-        imageStep.text = bigMaps.Count + "/" + 1;
-        nowCache = data;
-        bigMap.texture = data.tx;
+        imageStep.text = (step + 1) + "/" + bigMaps.Count;
+        nowCache = bigMaps[step];
+        bigMap.texture = bigMaps[step].tx;
 
         // Each entry in Datas is matched by its object name and needs a child "Data" with a Text.
         foreach (GameObject go in Datas)

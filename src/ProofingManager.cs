@@ -123,6 +123,7 @@ public class ProofingManager : MonoBehaviour
         if (JsonData.cacheData.TryGetValue(Objname.name,out mt))
         {
             DownLoadAssetManager.Download(JsonData.IP + mt.MaterialResource, DownData,mt);
+            ChangeMat(Objname);
         }
     }
 

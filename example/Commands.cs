@@ -153,7 +153,7 @@ namespace Example
             RectTransform rect = t as RectTransform;
             if (rect.sizeDelta != Vector2.zero)
             {
-                text.Append(" size=" + rect.sizeDelta.x + "x" + rect.sizeDelta.y);
+                text.Append(" size=" + Math.Round(rect.sizeDelta.x, 2) + "x" + Math.Round(rect.sizeDelta.y, 2));
             }
             if (t.localScale.x != 1 || t.localScale.y != 1)
             {

@@ -44,6 +44,7 @@ namespace Example
             item.mSelectImg = Add<Image>(template.transform, "SelectImg");
             item.mClickBtn = Add<Button>(template.transform, "ClickBtn");
             item.mLabelText = Add<Text>(template.transform, "Label");
+            item.mLabelText.color = new Color(0, 0.537f, 0.796f, 1);
             TipsEnglish tipsEnglish = template.AddComponent<TipsEnglish>();
             tipsEnglish.tips = tips;
             tipsEnglish.canvas = canvas;

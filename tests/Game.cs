@@ -26,10 +26,21 @@ namespace Tests
             JsonData.contrastTexture.Clear();
             JsonData.ColorIsCollects.Clear();
             JsonData.stepCount = 0;
-            JsonData.isChinese = true;
+            JsonData.isHuaWen = JsonData.isYangPing = true;
+            JsonData.isChinese = English == false;
+            JsonData.Viewguideprice = true;
+            JsonData.Viewpricerange = false;
             Scene.Build();
-            Until(() => Shown("样品/YangPin/Pages/PageCount") == "1/3");
+            // Every top item answers ShowFalstData, so the sample books load once per top item.
+            Until(() => Names("样品/YangPin/Grid").Length == 4);
+            Commands.Wait(0.3f);
+            Until(() => Names("样品/YangPin/Grid").Length == 4);
         }
+
+        /// <summary>
+        /// The language the game starts in.
+        /// </summary>
+        protected virtual bool English => false;
 
         public void Dispose()
         {
@@ -40,6 +51,46 @@ namespace Tests
         protected static string Run(string command)
         {
             return Commands.Run(command);
+        }
+
+        /// <summary>
+        /// Commands that must each find their object.
+        /// </summary>
+        protected static void Do(params string[] commands)
+        {
+            foreach (string command in commands)
+            {
+                Assert.Equal("", Run(command));
+            }
+        }
+
+        protected static GameObject Find(string name)
+        {
+            return Commands.Find(name);
+        }
+
+        protected static string Url(string image)
+        {
+            return JsonData.IP + "/Image/" + image;
+        }
+
+        /// <summary>
+        /// The names of the active children of an object.
+        /// </summary>
+        protected static string[] Names(string name)
+        {
+            GameObject go = Commands.Find(name);
+            return go == null ? new string[0] : go.transform.Cast<Transform>().Where(x => x.gameObject.activeSelf).Select(x => x.name).ToArray();
+        }
+
+        protected static T Get<T>(string name) where T : Component
+        {
+            return Commands.Find(name).GetComponent<T>();
+        }
+
+        protected static string ColorOf(string name)
+        {
+            return ColorUtility.ToHtmlStringRGB(Get<UnityEngine.UI.Graphic>(name).color);
         }
 
         protected static string Show(string name = null)
@@ -57,7 +108,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs frames until the condition holds, failing after five seconds.
+        /// Runs frames until the condition holds, failing after five seconds, then one more frame
+        /// so that what has just been shown has started.
         /// </summary>
         protected static void Until(Func<bool> condition)
         {
@@ -66,6 +118,7 @@ namespace Tests
                 Commands.Frame();
             }
             Assert.True(condition());
+            Commands.Frame();
         }
 
         protected static int Count(string text, string part)

@@ -1,0 +1,89 @@
+using Xunit;
+
+namespace Tests
+{
+    public class ColorCardTests : Game
+    {
+        [Fact]
+        public void ColourCardsShowTheirClassWithHoverDetailAndAFavouriteToggle()
+        {
+            Do("click 46/ClickBtn", "click 46_47/ClickBtn");
+            Until(() => Names("ColorContent").Length == 4);
+            Assert.Equal(new[] { "中国红", "墨黑", "象牙白", "藏青" }, Names("ColorContent"));
+            Assert.Equal("C8102E", ColorOf("中国红/1"));
+            Do("hover 中国红");
+            Assert.Equal(new[] { "JD-001", "#C8102E", "中国红" }, new[] { Shown("BianHao"), Shown("ColorValue"), Shown("ColorTitle") });
+            Assert.Equal("C8102E", ColorOf("ColorCardImg"));
+            Assert.NotNull(Find("中国红/Select"));
+            Do("leave 中国红");
+            Assert.Null(Find("中国红/Select"));
+
+            Assert.Equal("未收藏", Get<UnityEngine.UI.Image>("象牙白/CollectionBtn").sprite.name);
+            Do("click 象牙白/CollectionBtn");
+            Assert.Equal("收藏", Get<UnityEngine.UI.Image>("象牙白/CollectionBtn").sprite.name);
+            Assert.True(JsonData.ColorIsCollects["象牙白"]);
+            Do("click 57/ClickBtn", "click ColorTab");
+            Until(() => Find("ColorView/Content/象牙白") != null);
+
+            Do("click 46/ClickBtn", "click 46_48/ClickBtn");
+            Until(() => Find("ColorContent/薄荷绿") != null);
+            Do("click 色卡/Colors/Pages/DownBtn");
+            Until(() => Names("ColorContent").Length == 4 && Find("ColorContent/薰衣草") == null && Shown("色卡/Colors/Pages/PageCount") == "2/3");
+            Assert.Contains("荧光绿", Names("ColorContent"));
+            Assert.Equal("荧光绿No Data", JsonData.ImageNames["荧光绿"]);
+        }
+
+        /// <summary>
+        /// ImageNames maps a colour's two names both ways; with no English name the value is the
+        /// name and "No Data", with the same name there is one entry; a card with no name is "No Data".
+        /// </summary>
+        [Fact]
+        public void ColourNamesAreRecordedBothWays()
+        {
+            Do("click 46/ClickBtn");
+            Until(() => Names("ColorContent").Length == 4);
+            ColorCard cards = ColorCard.GetInstance();
+            cards.Init();
+            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "91", ColourAtlaName = "甲", ColourAtlaName_English = "Jia", ColourValue = "#112233" });
+            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "92", ColourAtlaName = "乙", ColourValue = "#112233" });
+            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "93", ColourAtlaName = "Bing", ColourAtlaName_English = "Bing", ColourValue = "#112233" });
+            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "94", ColourValue = "#112233" });
+            Assert.Equal(new[] { "Jia", "甲", "乙No Data", "乙", "Bing" }, new[] { JsonData.ImageNames["甲"], JsonData.ImageNames["Jia"], JsonData.ImageNames["乙"], JsonData.ImageNames["乙No Data"], JsonData.ImageNames["Bing"] });
+            Assert.Equal(new[] { "甲", "乙", "Bing", "No Data" }, Names("ColorContent"));
+            Assert.Equal(94, Get<ColorCardBtn>("No Data").ColourAtlaId);
+        }
+
+        [Fact]
+        public void TrendArticlesOpenInTheBrowserAndGoBackToTheList()
+        {
+            Do("click 46/ClickBtn", "click 46_55/ClickBtn");
+            Until(() => Names("Trends/Scroll/Content").Length == 10);
+            Assert.Equal("大地色回归 Earth tones", Shown(JsonData.IP + "/Html/trend/2.html/Title"));
+            Do("click " + JsonData.IP + "/Html/trend/2.html");
+            Assert.Equal(JsonData.IP + "/Html/trend/2.html", Get<ZenFulcrum.EmbeddedBrowser.Browser>("TrendBrowser").Url);
+            Assert.Null(Find("Trends/Scroll"));
+            Do("click HideBrows");
+            Assert.Null(Find("TrendBrowser"));
+            Assert.NotNull(Find("Trends/Scroll"));
+        }
+    }
+
+    public class EnglishTests : Game
+    {
+        protected override bool English => true;
+
+        [Fact]
+        public void EnglishNamesTheTreeAndTheCardsAndTipsShowTheFullName()
+        {
+            Assert.Equal("Sample books", Shown("12/Label"));
+            Do("hover 12");
+            Assert.Equal("Sample books", Shown("Tips/Name"));
+            Assert.Equal(Get<UnityEngine.UI.Text>("Tips/Name").preferredWidth + 40, Get<UnityEngine.RectTransform>("Tips").sizeDelta.x);
+            Do("leave 12");
+            Assert.Null(Find("Tips"));
+            Do("click 46/ClickBtn", "click 46_47/ClickBtn");
+            Until(() => Names("ColorContent").Length == 4);
+            Assert.Equal("China red", Shown("中国红/1/Name"));
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class DetailTests : Game
+    {
+        static void Open(string tile)
+        {
+            Do("click " + Url(tile));
+            Until(() => Shown("BigMap/ImageStep") == "1/3" || Shown("BigMap/ImageStep") == "1/1");
+        }
+
+        static RawImage BigMapImg()
+        {
+            return Find("BigMap").transform.GetChild(0).GetComponent<RawImage>();
+        }
+
+        [Fact]
+        public void ATileOpensItsImagesFieldsAndFavouriteToggle()
+        {
+            Open("yp203_400x300.png");
+            Until(() => Shown("BigMap/ImageStep") == "1/3");
+            Assert.Equal(Url("yp203_400x300.png"), ProofingManager.tempURL);
+            Texture first = BigMapImg().texture;
+            Do("click Right");
+            Assert.Equal("2/3", Shown("BigMap/ImageStep"));
+            Assert.NotSame(first, BigMapImg().texture);
+            Do("click Right", "click Right");
+            Assert.Equal("3/3", Shown("BigMap/ImageStep"));
+            Do("click Left", "click Left", "click Left");
+            Assert.Equal("1/3", Shown("BigMap/ImageStep"));
+            Assert.Same(first, BigMapImg().texture);
+            Assert.Equal(new[] { "皮革", "", "180", "鞋类,箱包", "真皮" }, new[] { "花纹类别", "花纹编号", "指导价", "建议应用领域", "注意事项" }.Select(x => Shown(x + "/Data")));
+
+            Do("click BiaoCiBtn");
+            Assert.NotNull(Find("BiaoCi"));
+            Do("click BiaoCiBtn");
+            Assert.Null(Find("BiaoCi"));
+            Do("click MaximumBtn");
+            Assert.Equal(2.5f, BigMapImg().transform.localScale.x);
+            Do("click MaximumBtn");
+            Assert.Equal(1f, BigMapImg().transform.localScale.x);
+            Do("click LookBigMapBtn");
+            Until(() => Find("BigMapBg") != null);
+            Assert.Equal(new Vector2(Get<RawImage>("BigRawImage").texture.width * 0.3f, Get<RawImage>("BigRawImage").texture.height * 0.3f), Get<RectTransform>("BigRawImage").sizeDelta);
+            Do("click BigMapBg/QuitBtn");
+            Assert.Null(Find("BigMapBg"));
+
+            Assert.Equal("收藏", Get<Image>("BigMap/CollectionBtn").sprite.name);
+            Do("click BigMap/CollectionBtn");
+            Assert.Equal("未收藏", Get<Image>("BigMap/CollectionBtn").sprite.name);
+            Do("click BackBtn");
+            Assert.Null(Find("BigMap"));
+            Do("click 57/ClickBtn");
+            Until(() => Names("YangPinView/Grid").Length == 4);
+            Assert.DoesNotContain(Url("yp203_400x300.png"), Names("YangPinView/Grid"));
+        }
+
+        /// <summary>
+        /// The guide price alone, the range alone, both joined by "/", or no price row at all.
+        /// </summary>
+        [Fact]
+        public void ThePriceRowsFollowTheTwoFlags()
+        {
+            foreach (var (guide, range, shown, text) in new[] { (true, false, "指导价", "190"), (false, true, "价格区间", "180-240"), (true, true, "指导价/价格区间", "190/180-240"), (false, false, null, null) })
+            {
+                JsonData.Viewguideprice = guide;
+                JsonData.Viewpricerange = range;
+                Open("yp204_300x400.png");
+                string[] prices = { "指导价", "价格区间", "指导价/价格区间" };
+                Assert.Equal(prices.Where(x => x == shown), prices.Where(x => Find(x) != null));
+                if (shown != null)
+                {
+                    Assert.Equal(text, Shown(shown + "/Data"));
+                }
+            }
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -105,25 +106,28 @@ namespace Example
         }
 
         /// <summary>
-        /// The longest leading part of the path that names an active object, then its children.
+        /// The first active object named by a leading part of the path whose children hold the
+        /// rest, each name taking as many parts as it can.
         /// </summary>
         public static GameObject Find(string path)
         {
-            string[] parts = path.Split('/');
+            Transform t = Walk(Roots().SelectMany(x => x.GetComponentsInChildren<Transform>()), path.Split('/'));
+            return t == null ? null : t.gameObject;
+        }
+
+        static Transform Walk(IEnumerable<Transform> candidates, string[] parts)
+        {
             for (int k = parts.Length; k > 0; k--)
             {
                 string name = string.Join("/", parts.Take(k));
-                GameObject go = Roots().SelectMany(x => x.GetComponentsInChildren<Transform>()).Select(x => x.gameObject).FirstOrDefault(x => x.name == name);
-                if (go == null)
+                foreach (Transform t in candidates.Where(x => x.name == name && x.gameObject.activeInHierarchy))
                 {
-                    continue;
+                    Transform found = k == parts.Length ? t : Walk(t.Cast<Transform>(), parts.Skip(k).ToArray());
+                    if (found != null)
+                    {
+                        return found;
+                    }
                 }
-                Transform t = go.transform;
-                foreach (string child in parts.Skip(k))
-                {
-                    t = t == null ? null : t.Find(child);
-                }
-                return t == null || !t.gameObject.activeInHierarchy ? null : t.gameObject;
             }
             return null;
         }

@@ -68,8 +68,7 @@ public class Collection : MonoSingleton<Collection>
     /// </summary>
     public void DownImageYangPin(string url, JsonData.MaterialModel mt)
     {
-        RawImage tile = yangPinImgs[yangPinStep++];
-        DownLoadManager.Download(url, data => MainWindow.SetTile(tile, data), mt);
+        MainWindow.DownTile(yangPinImgs[yangPinStep++], url, mt);
     }
 
     public void UpdateImageHuaWen()
@@ -80,8 +79,7 @@ public class Collection : MonoSingleton<Collection>
 
     public void DownImageHuaWen(string url, JsonData.MaterialModel mt)
     {
-        RawImage tile = huaWenImgs[huaWenStep++];
-        DownLoadManager.Download(url, data => MainWindow.SetTile(tile, data), mt);
+        MainWindow.DownTile(huaWenImgs[huaWenStep++], url, mt);
     }
 
     public void InitColorCard()

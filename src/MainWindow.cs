@@ -90,12 +90,17 @@ public class MainWindow : MonoSingleton<MainWindow>
 
     public static void DownImage(string url, JsonData.MaterialModel mt, int slot)
     {
-        DownLoadManager.Download(url, data => SetTile(GetInstance().imgs[slot], data), mt);
+        DownTile(GetInstance().imgs[slot], url, mt);
     }
 
     public static void DownImageYangPin(string url, JsonData.MaterialModel mt, int slot)
     {
-        DownLoadManager.Download(url, data => SetTile(YangPinControl.GetInstance().imgs[slot], data), mt);
+        DownTile(YangPinControl.GetInstance().imgs[slot], url, mt);
+    }
+
+    public static void DownTile(RawImage tile, string url, JsonData.MaterialModel mt)
+    {
+        DownLoadManager.Download(url, data => SetTile(tile, data), mt);
     }
 
     public static void ClearTiles(List<RawImage> tiles)

@@ -47,13 +47,11 @@ public class SearchCard : MonoSingleton<SearchCard>
 
     public void DownHuaWen(string url, JsonData.MaterialModel mt)
     {
-        RawImage tile = imgs[step++];
-        DownLoadManager.Download(url, data => MainWindow.SetTile(tile, data), mt);
+        MainWindow.DownTile(imgs[step++], url, mt);
     }
 
     public void DownYangPin(string url, JsonData.MaterialModel mt)
     {
-        RawImage tile = imgs[step++];
-        DownLoadManager.Download(url, data => MainWindow.SetTile(tile, data), mt);
+        MainWindow.DownTile(imgs[step++], url, mt);
     }
 }

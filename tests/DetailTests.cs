@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,7 +46,9 @@ namespace Tests
             Assert.Equal(1f, BigMapImg().transform.localScale.x);
             Do("click LookBigMapBtn");
             Until(() => Find("BigMapBg") != null);
-            Assert.Equal(new Vector2(Get<RawImage>("BigRawImage").texture.width * 0.3f, Get<RawImage>("BigRawImage").texture.height * 0.3f), Get<RectTransform>("BigRawImage").sizeDelta);
+            // The enlarged image is 0.3 of the PNG's own size, which its name gives.
+            string[] size = Regex.Match(Get<RawImage>("BigRawImage").texture.name, @"(\d+)x(\d+)").Groups.Values.Skip(1).Select(x => x.Value).ToArray();
+            Assert.Equal(new Vector2(int.Parse(size[0]) * 0.3f, int.Parse(size[1]) * 0.3f), Get<RectTransform>("BigRawImage").sizeDelta);
             Do("click BigMapBg/QuitBtn");
             Assert.Null(Find("BigMapBg"));
 
@@ -57,6 +60,12 @@ namespace Tests
             Do("click 57/ClickBtn");
             Until(() => Names("YangPinView/Grid").Length == 4);
             Assert.DoesNotContain(Url("yp203_400x300.png"), Names("YangPinView/Grid"));
+
+            Do("click 1/ClickBtn");
+            Until(() => Names("花纹/Grid").Length == 4);
+            Open("hw104_400x300.png");
+            Do("click BigMap/CollectionBtn", "click 57/ClickBtn", "click HuaWenTab");
+            Until(() => Find("HuaWenView/Grid/" + Url("hw104_400x300.png")) != null);
         }
 
         /// <summary>

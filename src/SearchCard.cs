@@ -50,8 +50,11 @@ public class SearchCard : MonoSingleton<SearchCard>
         MainWindow.DownTile(imgs[step++], url, mt);
     }
 
+    /// <summary>
+    /// Samples take the same grid as patterns.
+    /// </summary>
     public void DownYangPin(string url, JsonData.MaterialModel mt)
     {
-        MainWindow.DownTile(imgs[step++], url, mt);
+        DownHuaWen(url, mt);
     }
 }

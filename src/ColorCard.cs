@@ -9,6 +9,10 @@ public class ColorCard : MonoSingleton<ColorCard>
     public colorType colorType = colorType.nullType;
     int step = 0;
     /// <summary>
+    /// Counts the lists Init has started; an image asked for under an earlier one is dropped.
+    /// </summary>
+    int listCount = 0;
+    /// <summary>
     /// 面板色卡Prefab
     /// </summary>
     public GameObject prefab;
@@ -93,6 +97,7 @@ public class ColorCard : MonoSingleton<ColorCard>
         }
 
         step = 0;
+        listCount++;
     }
     private void OnEnable()
     {
@@ -126,7 +131,7 @@ public class ColorCard : MonoSingleton<ColorCard>
 
         // Entries with a colour value fill the slot at once. Image entries return without
         // advancing step, and DownData fills whichever slot step points at when the download
-        // finishes.
+        // finishes, unless Init has started another list since.
         if (obj.ColourValue != null)
         {
             colorList[step].gameObject.SetActive(true);
@@ -251,7 +256,8 @@ public class ColorCard : MonoSingleton<ColorCard>
         }
         else
         {
-            DownLoadManager.Download(JsonData.IP + obj.ColourImg, DownData, null, obj, null, null, true);
+            int list = listCount;
+            DownLoadManager.Download(JsonData.IP + obj.ColourImg, data => { if (list == listCount) DownData(data); }, null, obj, null, null, true);
             return;
         }
 
@@ -273,6 +279,10 @@ public class ColorCard : MonoSingleton<ColorCard>
         //色卡号
         colorList[step].gameObject.transform.Find("1").Find("Num").GetComponent<Text>().text = data.ColorData.ColourAtlaNumber;
         //颜色名字
+        if (data.ColorData.ColourAtlaName == null)
+        {
+            data.ColorData.ColourAtlaName = "No Data";
+        }
         if (JsonData.isChinese)
         {
             colorList[step].gameObject.transform.Find("1").Find("Name").GetComponent<Text>().text = data.ColorData.ColourAtlaName;
@@ -339,7 +349,9 @@ public class ColorCard : MonoSingleton<ColorCard>
         }
         colorList[step].gameObject.name = data.ColorData.ColourAtlaName;
         //确定图片是不是收藏的
-        if (data.ColorData.isCollect)
+        // As for colour cards, the stored flag wins, so a toggle made in this session survives a
+        // refresh.
+        if (JsonData.ColorIsCollects[data.ColorData.ColourAtlaName])
         {
             colorList[step].GetComponent<ColorCardBtn>().collectionBtn.GetComponent<Image>().sprite = colorList[step].GetComponent<ColorCardBtn>().collectionCon2;
             colorList[step].GetComponent<ColorCardBtn>().isCollection = true;

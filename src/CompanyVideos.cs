@@ -45,10 +45,10 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
                 if (!JsonData.ImageNames.ContainsKey(data1.VideoName_English))
                 {
 
-                    JsonData.ImageNames.Add(data1.VideoName, data1.VideoName_English);
-                    if (!JsonData.ImageNames.ContainsKey(data1.VideoName_English))
+                    JsonData.ImageNames.Add(data1.VideoName_English, data1.VideoName);
+                    if (!JsonData.ImageNames.ContainsKey(data1.VideoName))
                     {
-                        JsonData.ImageNames.Add(data1.VideoName_English, data1.VideoName);
+                        JsonData.ImageNames.Add(data1.VideoName, data1.VideoName_English);
                     }
                 }
 
@@ -76,7 +76,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
 
 
     /// <summary>
-    /// Destroys every tile added so far.
+    /// Destroys every tile added so far and forgets them.
     /// </summary>
     public void UpdateImage()
     {
@@ -84,6 +84,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
         {
             Destroy(item);
         }
+        uiLists.Clear();
     }
 
     /// <summary>

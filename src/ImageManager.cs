@@ -231,10 +231,14 @@ public class ImageManager : MonoSingleton<ImageManager>
 
     /// <summary>
     /// Runs once per finished download. bigMaps follows the order the callbacks arrive in, and the
-    /// image at step stays the shown one.
+    /// image at step stays the shown one. An image of a sample opened before this one is dropped.
     /// </summary>
     void DownData(DownLoadManager.DownCache data)
     {
+        if (data.mt != JsonData.cacheData[urlName])
+        {
+            return;
+        }
 
         bigMaps.Add(data);
         imageStep.text = (step + 1) + "/" + bigMaps.Count;

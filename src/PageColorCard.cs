@@ -53,9 +53,8 @@ public class PageColorCard : MonoSingleton<PageColorCard>
     {
         if (inputPage.text.Length < 1)
             return;
-        // The field must hold digits only, because int.Parse throws on other text. Pages outside
-        // 1..coutPage are ignored.
-        if (int.Parse(inputPage.text) > coutPage || int.Parse(inputPage.text) < 1)
+        // Text that is not a whole number, and pages outside 1..coutPage, are ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page > coutPage || page < 1)
             return;
         Init();
         UpdateImage((int.Parse(inputPage.text) - 1) * showPage);
@@ -84,8 +83,14 @@ public class PageColorCard : MonoSingleton<PageColorCard>
             data.data.Add(item);
         }
         cout = data.data.Count;
-        // An empty list returns here, leaving the label and coutPage as they were.
-        if (cout < 1) return;
+        // An empty list drops the page count to 0 and hides the cards.
+        if (cout < 1)
+        {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
+            return;
+        }
         // Rounds the page count up, and showPage must be positive. 25 items with showPage 10 give
         // 3 pages, and 20 items give 2.
         if (cout % showPage == 0 && cout / showPage == 0)

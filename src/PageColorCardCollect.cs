@@ -53,9 +53,8 @@ public class PageColorCardCollect : MonoSingleton<PageColorCardCollect>
     {
         if (inputPage.text.Length < 1)
             return;
-        // Only digits are accepted, because int.Parse throws otherwise. Out-of-range page numbers
-        // are ignored.
-        if (int.Parse(inputPage.text) > coutPage || int.Parse(inputPage.text) < 1)
+        // Text that is not a whole number, and out-of-range page numbers, are ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page > coutPage || page < 1)
             return;
         Init();
         UpdateImage((int.Parse(inputPage.text) - 1) * showPage);
@@ -83,8 +82,14 @@ public class PageColorCardCollect : MonoSingleton<PageColorCardCollect>
             data.data.Add(item);
         }
         cout = data.data.Count;
-        // With no cards, the method returns before the label, coutPage or the view change.
-        if (cout < 1) return;
+        // With no cards, the page count drops to 0 and the cards are cleared.
+        if (cout < 1)
+        {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
+            return;
+        }
         // Page count is the ceiling of cout / showPage. 30 cards with showPage 12 give 3 pages,
         // and showPage 0 throws.
         if (cout % showPage == 0 && cout / showPage == 0)

@@ -54,9 +54,8 @@ public class PageHuaWenCollect : MonoSingleton<PageHuaWenCollect>
     {
         if (inputPage.text.Length < 1)
             return;
-        // Only digits are accepted, because int.Parse throws otherwise. Pages outside 1..coutPage
-        // are ignored.
-        if (int.Parse(inputPage.text) > coutPage || int.Parse(inputPage.text) < 1)
+        // Text that is not a whole number, and pages outside 1..coutPage, are ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page > coutPage || page < 1)
             return;
         Init();
         UpdateImage((int.Parse(inputPage.text) - 1) * showPage);
@@ -99,8 +98,14 @@ public class PageHuaWenCollect : MonoSingleton<PageHuaWenCollect>
             }  
         }
         cout = data.Count;
-        // An empty result returns without touching the label or the page view.
-        if (cout < 1) return;
+        // An empty result drops the page count to 0 and clears the slots.
+        if (cout < 1)
+        {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
+            return;
+        }
         // Rounds the page count up. 17 images with showPage 8 give 3 pages, and showPage must be
         // positive.
         if (cout % showPage == 0 && cout / showPage == 0)

@@ -55,8 +55,8 @@ public class PageHuaWenSearch : MonoSingleton<PageHuaWenSearch>
     {
         if (inputPage.text.Length < 1)
             return;
-        // Non-numeric text makes int.Parse throw. Page numbers outside 1..coutPage are ignored.
-        if (int.Parse(inputPage.text) > coutPage || int.Parse(inputPage.text) < 1)
+        // Text that is not a whole number, and page numbers outside 1..coutPage, are ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page > coutPage || page < 1)
             return;
         Init();
         UpdateImage((int.Parse(inputPage.text) - 1) * showPage);
@@ -99,9 +99,11 @@ public class PageHuaWenSearch : MonoSingleton<PageHuaWenSearch>
             }
         }
         cout = data.Count;
-        // No results shows 0/0 and leaves the previous cards on screen.
+        // No results shows 0/0, drops the page count to 0 and clears the previous cards.
         if (cout < 1) {
             pageCount.text = "0/0";
+            coutPage = 0;
+            UpdateImage(0);
             return;
             }
         // Rounds the page count up. 13 results with showPage 6 give 3 pages, and showPage 0

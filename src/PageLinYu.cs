@@ -54,9 +54,8 @@ public class PageLinYu : MonoSingleton<PageLinYu>
     {
         if (inputPage.text.Length < 1)
             return;
-        // The field must hold digits only, since int.Parse throws on other text. Out-of-range
-        // pages are ignored.
-        if (int.Parse(inputPage.text) > coutPage || int.Parse(inputPage.text) < 1)
+        // Text that is not a whole number, and out-of-range pages, are ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page > coutPage || page < 1)
             return;
         Init();
         UpdateImage((int.Parse(inputPage.text) - 1) * showPage);

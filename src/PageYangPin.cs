@@ -61,9 +61,9 @@ public class PageYangPin : MonoSingleton<PageYangPin>
         {
             return;
         }
-        // Only page numbers from 1 to coutPage are accepted; anything else leaves the view as it
-        // is.
-        if (int.Parse(inputPage.text)>coutPage || int.Parse(inputPage.text) <1)
+        // Only whole page numbers from 1 to coutPage are accepted; anything else leaves the view
+        // as it is.
+        if (!int.TryParse(inputPage.text, out int page) || page>coutPage || page <1)
         {
             return;
         }
@@ -102,9 +102,12 @@ public class PageYangPin : MonoSingleton<PageYangPin>
             }
         }
         cout = data.Count;
-        // With no usable items nothing is drawn and the page label is left as it was.
+        // With no usable items the page count drops to 0 and the slots are cleared.
         if (cout < 1)
         {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
             return;
         }
         // Page count is the ceiling of cout/showPage: 20 items at 9 per page give 3 pages, and 18

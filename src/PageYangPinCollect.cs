@@ -59,8 +59,8 @@ public class PageYangPinCollect : MonoSingleton<PageYangPinCollect>
         {
             return;
         }
-        // The typed page must lie within 1..coutPage, or the click is ignored.
-        if (int.Parse(inputPage.text)>coutPage || int.Parse(inputPage.text) <1)
+        // The typed page must be a whole number within 1..coutPage, or the click is ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page>coutPage || page <1)
         {
             return;
         }
@@ -100,9 +100,12 @@ public class PageYangPinCollect : MonoSingleton<PageYangPinCollect>
             }
         }
         cout = data.Count;
-        // An empty result returns before coutPage is recomputed and before anything is drawn.
+        // An empty result drops the page count to 0 and clears the slots.
         if (cout < 1)
         {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
             return;
         }
         // coutPage rounds up: 10 items at 9 per page give 2 pages.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Search results pager. Unlike the other pagers, an empty result explicitly shows "0/0".
+/// Search results pager. An empty result shows "0/0" and clears the slots.
 /// </summary>
 public class PageYangPinSearch : MonoSingleton<PageYangPinSearch>
 {
@@ -59,8 +59,8 @@ public class PageYangPinSearch : MonoSingleton<PageYangPinSearch>
         {
             return;
         }
-        // The typed page is accepted only when it lies between 1 and coutPage.
-        if (int.Parse(inputPage.text)>coutPage || int.Parse(inputPage.text) <1)
+        // The typed page is accepted only when it is a whole number between 1 and coutPage.
+        if (!int.TryParse(inputPage.text, out int page) || page>coutPage || page <1)
         {
             return;
         }
@@ -100,10 +100,12 @@ public class PageYangPinSearch : MonoSingleton<PageYangPinSearch>
             }
         }
         cout = data.Count;
-        // Zero results reset the label, but the previous coutPage is kept.
+        // Zero results reset the label and the page count, and clear the slots.
         if (cout < 1)
         {
             pageCount.text = "0/" + 0;
+            coutPage = 0;
+            UpdateImage(0);
             return;
         }
         // Total pages equal cout/showPage rounded up: 19 items at 9 per page give 3.

@@ -59,8 +59,8 @@ public class TurnThePage : MonoSingleton<TurnThePage>
         {
             return;
         }
-        // Page input outside 1..coutPage is ignored.
-        if (int.Parse(inputPage.text)>coutPage || int.Parse(inputPage.text) <1)
+        // Page input that is not a whole number, or is outside 1..coutPage, is ignored.
+        if (!int.TryParse(inputPage.text, out int page) || page>coutPage || page <1)
         {
             return;
         }
@@ -101,9 +101,12 @@ public class TurnThePage : MonoSingleton<TurnThePage>
             }
         }
         cout = data.Count;
-        // With no items the method returns, leaving the label and coutPage unchanged.
+        // With no items the page count drops to 0 and the grid is cleared.
         if (cout < 1)
         {
+            coutPage = 0;
+            Init();
+            UpdateImage(0);
             return;
         }
         // Page count rounds up: 27 items give 3 pages of 9, and 28 give 4.

@@ -22,17 +22,19 @@ public class UIScaleControl : MonoBehaviour
         {
             slider.GetComponent<Slider>().onValueChanged.AddListener(delegate (float value) {
                 // The slider maps 0..1 onto scale 1..5, so 0.5 gives 3. Nothing changes while
-                // MaximumMouse.isChangeValue is set.
+                // MaximumMouse.isChangeValue is set. The step buttons go on from the scale shown.
                 if (!MaximumMouse.isChangeValue)
                     bigImage.gameObject.transform.localScale = new Vector3(value * 4 + 1, value * 4 + 1, value * 4 + 1);
+                baseScale1 = bigImage.gameObject.transform.localScale.x;
             });
         }
     }
 
     private void OnEnable()
     {
-        // Each time the view opens it starts unzoomed, but baseScale1 keeps its last value.
+        // Each time the view opens it starts unzoomed.
         bigImage.gameObject.transform.localScale = new Vector3(1, 1, 1);
+        baseScale1 = 1f;
         if (slider)
         {
             slider.GetComponent<Slider>().value = 0;
@@ -41,18 +43,18 @@ public class UIScaleControl : MonoBehaviour
 
     private void Add(GameObject go)
     {
-        // The clamp runs before the step, so a press at 5 gives 5.1.
+        // The clamp runs after the step, so a press at 5 stays at 5.
+        baseScale1 += 0.1f;
         if (baseScale1 > 5)
             baseScale1 = 5;
 
-        baseScale1 += 0.1f;
         bigImage.gameObject.transform.localScale = new Vector3(baseScale1, baseScale1, baseScale1);
     }
     private void Reduce(GameObject go)
     {
+        baseScale1 -= 0.1f;
         if (baseScale1 < 1)
             baseScale1 = 1;
-        baseScale1 -= 0.1f;
         bigImage.gameObject.transform.localScale = new Vector3(baseScale1, baseScale1, baseScale1);
     }
     private void BigAdd(GameObject go)
@@ -60,7 +62,8 @@ public class UIScaleControl : MonoBehaviour
         bigImage.gameObject.transform.localScale = new Vector3(5, 5, 5);
         baseScale1 = 5;
         // Setting the slider raises onValueChanged, which sets scale 1*4+1 = 5 again.
-        slider.GetComponent<Slider>().value = 1;
+        if (slider)
+            slider.GetComponent<Slider>().value = 1;
     }
     private void Base(GameObject go)
     {
@@ -68,6 +71,7 @@ public class UIScaleControl : MonoBehaviour
         baseScale1 = 1f;
         // Reset also puts the picture back in the centre.
         bigImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
-        slider.GetComponent<Slider>().value = 0;
+        if (slider)
+            slider.GetComponent<Slider>().value = 0;
     }
 }

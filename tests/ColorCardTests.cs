@@ -25,12 +25,24 @@ namespace Tests
             Do("click 57/ClickBtn", "click ColorTab");
             Until(() => Find("ColorView/Content/象牙白") != null);
 
+            // The next page is asked for before the image card of the first has arrived.
             Do("click 46/ClickBtn", "click 46_48/ClickBtn");
-            Until(() => Find("ColorContent/薄荷绿") != null);
+            for (int i = 0; i < 250 && Find("ColorContent/薄荷绿") == null; i++)
+            {
+                Example.Commands.Frame();
+            }
             Do("click 色卡/Colors/Pages/DownBtn");
-            Until(() => Names("ColorContent").Length == 4 && Find("ColorContent/薰衣草") == null && Shown("色卡/Colors/Pages/PageCount") == "2/3");
-            Assert.Contains("荧光绿", Names("ColorContent"));
+            Until(() => Names("ColorContent").Length == 4 && Find("ColorContent/焦糖") != null && Shown("色卡/Colors/Pages/PageCount") == "2/3");
+            Run("wait 0.2");
+            Assert.Equal(new[] { "樱花粉", "电光蓝", "荧光绿", "焦糖" }, Names("ColorContent"));
             Assert.Equal("荧光绿No Data", JsonData.ImageNames["荧光绿"]);
+
+            // The favourite of an image card stays after its page is drawn again.
+            Do("click 色卡/Colors/Pages/UpBtn");
+            Until(() => Find("ColorContent/薰衣草") != null);
+            Do("click 薰衣草/CollectionBtn", "click 色卡/Colors/Pages/DownBtn", "click 色卡/Colors/Pages/UpBtn");
+            Until(() => Find("ColorContent/薰衣草") != null);
+            Assert.Equal("收藏", Get<UnityEngine.UI.Image>("薰衣草/CollectionBtn").sprite.name);
         }
 
         /// <summary>
@@ -51,6 +63,9 @@ namespace Tests
             Assert.Equal(new[] { "Jia", "甲", "乙No Data", "乙", "Bing" }, new[] { JsonData.ImageNames["甲"], JsonData.ImageNames["Jia"], JsonData.ImageNames["乙"], JsonData.ImageNames["乙No Data"], JsonData.ImageNames["Bing"] });
             Assert.Equal(new[] { "甲", "乙", "Bing", "No Data" }, Names("ColorContent"));
             Assert.Equal(94, Get<ColorCardBtn>("No Data").ColourAtlaId);
+            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "95", ColourImg = "/Image/colour_8_200x200.png" });
+            Until(() => Names("ColorContent").Length == 5);
+            Assert.Equal("No Data", Names("ColorContent")[4]);
         }
 
         [Fact]
@@ -84,6 +99,12 @@ namespace Tests
             Do("click 46/ClickBtn", "click 46_47/ClickBtn");
             Until(() => Names("ColorContent").Length == 4);
             Assert.Equal("China red", Shown("中国红/1/Name"));
+
+            // A video whose Chinese name is known under another English name still gets its tile.
+            JsonData.ImageNames.Add("制革工艺", "Leather tanning");
+            Do("click 56/ClickBtn", "click 56_63/ClickBtn");
+            Until(() => Names("VideoList/Content").Length == 5);
+            Assert.Equal("Tanning process", Shown(Url("video_1_320x180.png") + "/Name"));
         }
     }
 }

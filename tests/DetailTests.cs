@@ -22,8 +22,12 @@ namespace Tests
         [Fact]
         public void ATileOpensItsImagesFieldsAndFavouriteToggle()
         {
+            // A sample opened just before leaves none of its images here.
+            Do("click " + Url("yp201_640x480.png"));
             Open("yp203_400x300.png");
             Until(() => Shown("BigMap/ImageStep") == "1/3");
+            Run("wait 0.2");
+            Assert.Equal("1/3", Shown("BigMap/ImageStep"));
             Assert.Equal(Url("yp203_400x300.png"), ProofingManager.tempURL);
             Texture first = BigMapImg().texture;
             Do("click Right");

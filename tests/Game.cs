@@ -25,6 +25,7 @@ namespace Tests
             JsonData.cacheData.Clear();
             JsonData.contrastTexture.Clear();
             JsonData.ColorIsCollects.Clear();
+            JsonData.ImageNames.Clear();
             JsonData.stepCount = 0;
             JsonData.isHuaWen = JsonData.isYangPing = true;
             JsonData.isChinese = English == false;

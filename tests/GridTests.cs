@@ -35,6 +35,10 @@ namespace Tests
             Do("type 样品/YangPin/Pages/InputPage 3", "click 样品/YangPin/Pages/GoBtn");
             Until(() => Names("样品/YangPin/Grid").Length == 1);
             Assert.Equal(Url("yp209_640x480.png"), Names("样品/YangPin/Grid")[0]);
+            PageYangPin.GetInstance().FreshScorllImage(new JsonData.ThreeData());
+            Do("click 样品/YangPin/Pages/DownBtn");
+            Assert.Empty(Names("样品/YangPin/Grid"));
+            Assert.Equal("0/0", Shown("样品/YangPin/Pages/PageCount"));
         }
 
         [Fact]
@@ -49,7 +53,8 @@ namespace Tests
 
         /// <summary>
         /// The pagers' rules: items without a usable ImgUrl are dropped, each kept item is cached
-        /// under IP+ImgUrl once, the page count rounds up, and an exact multiple adds no page.
+        /// under IP+ImgUrl once, the page count rounds up, an exact multiple adds no page, and no
+        /// items give 0/0.
         /// </summary>
         [Fact]
         public void PagersCountPagesOfTheItemsWithAnImage()
@@ -74,7 +79,7 @@ namespace Tests
             Assert.Equal("1/2", Shown("花纹/Pages/PageCount"));
             data.data.Clear();
             TurnThePage.GetInstance().FreshScorllImage(data);
-            Assert.Equal("1/2", Shown("花纹/Pages/PageCount"));
+            Assert.Equal("0/0", Shown("花纹/Pages/PageCount"));
         }
 
         [Fact]

@@ -13,8 +13,9 @@ namespace Tests
         }
 
         /// <summary>
-        /// Buttons step by 0.1 with the clamp before the step, the wheel clamps to 1..5 and sets
-        /// the slider to s/5 (0 at the bottom), the slider maps 0..1 onto 1..5.
+        /// Buttons step by 0.1 within 1..5 from the scale shown, the wheel clamps to 1..5 and sets
+        /// the slider to s/5 (0 at the bottom), the slider maps 0..1 onto 1..5; with no slider the
+        /// buttons still work.
         /// </summary>
         [Fact]
         public void ZoomClampsAndTheSliderFollows()
@@ -29,7 +30,7 @@ namespace Tests
             Do("click BigAdd");
             Assert.Equal(1f, slider.value);
             Do("click Add");
-            Assert.Equal(5.1f, Zoom(), 3);
+            Assert.Equal(5f, Zoom(), 3);
             Do("wheel 1");
             Assert.Equal(5f, Zoom());
             Do("wheel -0.5");
@@ -42,10 +43,15 @@ namespace Tests
             slider.value = 0.5f;
             Assert.Equal(3f, Zoom());
             Do("click Reduce", "click Reduce");
-            Assert.Equal(4.9f, Zoom(), 3);
+            Assert.Equal(2.8f, Zoom(), 3);
             Do("click Base");
             Assert.Equal(1f, Zoom());
             Assert.Equal(0f, slider.value);
+            Get<UIScaleControl>("BigMapBg").slider = null;
+            UIEventListener.Get(Find("BigAdd")).onClick(null);
+            Assert.Equal(5f, Zoom());
+            UIEventListener.Get(Find("Base")).onClick(null);
+            Assert.Equal(1f, Zoom());
         }
 
         [Fact]
@@ -90,6 +96,8 @@ namespace Tests
             Do("drag Thumbs 1 0.5", "wheel 0.5");
             Assert.Equal(new Vector3(-4, -20, 0), Find("Model").transform.localEulerAngles);
             Assert.Equal(1.5f, Find("Model").transform.localScale.x);
+            Do("wheel -0.5", "wheel -0.5", "wheel -0.5", "wheel -0.5");
+            Assert.Equal(1f, Find("Model").transform.localScale.x);
             Do("click BackBtn");
             Assert.Null(Find("打样间"));
         }

@@ -59,18 +59,18 @@ public class ColorCardBtn : MonoBehaviour
     void Start()
     {
         UIEventListener.Get(collectionBtn.gameObject).onClick = CollectionBtnOnClick;
-        UIEventListener.Get(gameObject).onHover = OnSelectOnClick;
+        UIEventListener.Get(gameObject).onHover = OnSelectOnHover;
     }
     /// <summary>
     /// Hover handler. Instances without colorValue assigned do nothing here.
     /// </summary>
-    void OnSelectOnClick(GameObject go, bool SELECT)
+    void OnSelectOnHover(GameObject go, bool select)
     {
         if (!colorValue)
         {
             return;
         }
-        if (SELECT)
+        if (select)
         {
             selectObj.SetActive(true);
             bianHao.text = _ColorData.ColourAtlaNumber;

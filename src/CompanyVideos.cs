@@ -59,7 +59,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
         uiLists.Add(go);
     }
 
-    void DownDataLingYu(DownLoadManager.DownCache data)
+    void DownData(DownLoadManager.DownCache data)
     {
         AddScorllImage(data);
     }
@@ -70,7 +70,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
     /// <param name="url"></param>
     public void DownImage(string url)
     {
-        DownLoadManager.Download(JsonData.IP + url, DownDataLingYu);
+        DownLoadManager.Download(JsonData.IP + url, DownData);
     }
 
 

@@ -32,7 +32,7 @@ public class CompanyWebs : MonoSingleton<CompanyWebs>
         uiLists.Add(go);
     }
 
-    void DownDataLingYu(DownLoadManager.DownCache data)
+    void DownData(DownLoadManager.DownCache data)
     {
         this.AddScorllImage(data);
     }
@@ -43,7 +43,7 @@ public class CompanyWebs : MonoSingleton<CompanyWebs>
     /// <param name="url"></param>
     public void DownImage(string url)
     {
-        DownLoadManager.Download(JsonData.IP + url, DownDataLingYu);
+        DownLoadManager.Download(JsonData.IP + url, DownData);
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ public class ImageManager : MonoSingleton<ImageManager>
         UIEventListener.Get(right.gameObject).onClick = RightBtn;
         UIEventListener.Get(biaoCiBtn.gameObject).onClick = ShowBiaoCi;
         UIEventListener.Get(maximumBtn.gameObject).onClick = MaximumOnClick;
-        UIEventListener.Get(collectionBtn.gameObject).onClick = collectioOnClcik;
+        UIEventListener.Get(collectionBtn.gameObject).onClick = CollectionOnClick;
 
 
     }
@@ -63,7 +63,7 @@ public class ImageManager : MonoSingleton<ImageManager>
     /// coroutine host, so it keeps going if this panel is disabled. The cached model is updated so
     /// other views read the new state.
     /// </summary>
-    void collectioOnClcik(GameObject go)
+    void CollectionOnClick(GameObject go)
     {
         if (isCollection)
         {

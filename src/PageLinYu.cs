@@ -116,14 +116,14 @@ public class PageLinYu : MonoSingleton<PageLinYu>
     {
         // This is the zero-based slot on the current page. Page 2 with showPage 9 passes 0..8 for
         // items 9..17.
-        int cout1 = -1;
+        int slot = -1;
         LinYuControl.GetInstance().UpdateImage();
         for (int i = step; i < step + showPage; i++)
         {
             if (i >= cout)
                 break;
-            cout1++;
-            LinYuControl.GetInstance().DownImageLingYu(JsonData.IP + data[i].CoverImg, data[i], cout1);
+            slot++;
+            LinYuControl.GetInstance().DownImageLingYu(JsonData.IP + data[i].CoverImg, data[i], slot);
         }
         pages.SetActive(true);
     }

@@ -116,14 +116,14 @@ public class ProofingManager : MonoBehaviour
         });
     }
 
-    private void ChangeModel(GameObject Objname)
+    private void ChangeModel(GameObject go)
     {
         JsonData.MaterialModel mt = null;
         // A thumbnail whose name is not in the cache does nothing when clicked.
-        if (JsonData.cacheData.TryGetValue(Objname.name,out mt))
+        if (JsonData.cacheData.TryGetValue(go.name,out mt))
         {
             DownLoadAssetManager.Download(JsonData.IP + mt.MaterialResource, DownData,mt);
-            ChangeMat(Objname);
+            ChangeMat(go);
         }
     }
 

@@ -77,7 +77,7 @@ namespace SuperTreeView
             // Stop running downloads before the new section starts its own request.
             DownLoadManager.TerminationDown();
             MonoSingleton<ColorCard>.GetInstance().colorType = colorType.nullType;
-            string[] Data = this.Data.Split('_');
+            string[] parts = Data.Split('_');
             MainWindow.stepImg = 0;
             TreeViewItem tvItem = this.GetComponent<TreeViewItem>();
             tvItem.RaiseCustomEvent(CustomEvent.ItemClicked, null);
@@ -95,9 +95,9 @@ namespace SuperTreeView
             // Every part must be an integer or int.Parse throws FormatException. Values stay in
             // fields, so with more than four parts the previous click's one, two and three are
             // used.
-            switch (Data.Length) {
+            switch (parts.Length) {
                 case 1:
-                    one   = int.Parse(Data[0]);
+                    one   = int.Parse(parts[0]);
                     two   = 0;
                     three = 0;
                     // Clicking a top-level item collapses the whole tree first. The toggle at the
@@ -105,20 +105,20 @@ namespace SuperTreeView
                     mTreeView.CollapseAllItem(false);
                     break;
                 case 2:
-                    one   = int.Parse(Data[0]);
-                    two   = int.Parse(Data[1]);
+                    one   = int.Parse(parts[0]);
+                    two   = int.Parse(parts[1]);
                     three = 0;
                     break;
                 case 3:
-                    one   = int.Parse(Data[0]);
-                    two   = int.Parse(Data[1]);
-                    three = int.Parse(Data[2]);
+                    one   = int.Parse(parts[0]);
+                    two   = int.Parse(parts[1]);
+                    three = int.Parse(parts[2]);
                     break;
                 case 4:
-                    one   = int.Parse(Data[0]);
-                    two   = int.Parse(Data[1]);
-                    three = int.Parse(Data[2]);
-                    four  = int.Parse(Data[3]);
+                    one   = int.Parse(parts[0]);
+                    two   = int.Parse(parts[1]);
+                    three = int.Parse(parts[2]);
+                    four  = int.Parse(parts[3]);
                     break;
             }
 
@@ -156,7 +156,7 @@ namespace SuperTreeView
                         linYu.SetActive(true);
                         // four is read only when this click parsed four parts; with three parts
                         // the product id is the third part.
-                        if (Data.Length > 3) {
+                        if (parts.Length > 3) {
                             
                                 MonoSingleton<NetWork>.GetInstance()
                                                       .StartCoroutine(MonoSingleton<NetWork>.GetInstance().PostProductModel(PostMaterialModelAnalysisLinYu, four));
@@ -228,11 +228,11 @@ namespace SuperTreeView
             movies.SetActive(false);
             webs.SetActive(false);
             websExit.SetActive(false);
-            // TryGetValue overwrites a. When step is unknown, a becomes 0, nothing matches, and
+            // TryGetValue overwrites kind. When step is unknown, kind becomes 0, nothing matches, and
             // every news panel stays hidden with only the browser object active.
-            int a = 100000;
-            if (JsonData.inforCompanyIDs.TryGetValue(step, out a)) {
-                switch (a) {
+            int kind = 100000;
+            if (JsonData.inforCompanyIDs.TryGetValue(step, out kind)) {
+                switch (kind) {
                     case 3:
                     {
                         // Only the first information entry for this step with content type 1 or 2

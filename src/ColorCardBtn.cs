@@ -137,8 +137,7 @@ public class ColorCardBtn : MonoBehaviour
             NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().CancelColorCard(JsonData.cid, ColourAtlaId));
             // Only colour names already recorded by ColorCard are updated. The object name is the
             // key.
-            var a = JsonData.ColorIsCollects.TryGetValue(name, out bool bo);
-            if (a)
+            if (JsonData.ColorIsCollects.TryGetValue(name, out _))
             {
                 JsonData.ColorIsCollects[name] = false;
                 print(JsonData.ColorIsCollects[name]);
@@ -152,8 +151,7 @@ public class ColorCardBtn : MonoBehaviour
             NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().ColorCardCollectionMaterial(JsonData.cid, ColourAtlaId));
 
 
-            var a = JsonData.ColorIsCollects.TryGetValue(name, out bool bo);
-            if (a)
+            if (JsonData.ColorIsCollects.TryGetValue(name, out _))
             {
                 JsonData.ColorIsCollects[name] = true;
                 print(JsonData.ColorIsCollects[name]);

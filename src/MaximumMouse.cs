@@ -39,7 +39,7 @@ public class MaximumMouse : MonoBehaviour {
             }
 
 
-            transform.localScale = new Vector3(1 * s, 1 * s, 1 * s);
+            transform.localScale = new Vector3(s, s, s);
             if (slider)
             {
                 slider.GetComponent<Slider>().value = value;

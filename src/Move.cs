@@ -73,19 +73,17 @@ public class Move : MonoBehaviour
 
 
 
-        Input.GetAxis("Mouse ScrollWheel");
-
         s = Input.GetAxis("Mouse ScrollWheel");
         Vector3 scale = transform.localScale;
         // Zooming in stops once x scale reaches 9.5, and zooming out where it would take x scale
         // to 0.5 or below. A wheel value of 0.1 adds 0.1 to every axis, so 1.0 becomes 1.1.
         if (transform.localScale.x < 9.5f && s > 0)
         {
-            transform.localScale = new Vector3(scale.x + 1.0f * s, scale.y + 1.0f * s, scale.z + 1.0f * s);
+            transform.localScale = new Vector3(scale.x + s, scale.y + s, scale.z + s);
         }
         else if (Input.GetAxis("Mouse ScrollWheel") < 0 && scale.x + s > 0.5f)
         {
-            transform.localScale = new Vector3(scale.x + 1.0f * s, scale.y + 1.0f * s, scale.z + 1.0f * s);
+            transform.localScale = new Vector3(scale.x + s, scale.y + s, scale.z + s);
         }
 
 

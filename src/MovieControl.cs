@@ -50,7 +50,7 @@ public class MovieControl : MonoBehaviour {
     private void HideWindow(GameObject go)
     {
         // Closes the whole window by hiding this object's parent.
-        base.transform.parent.gameObject.SetActive(false);
+        transform.parent.gameObject.SetActive(false);
     }
 
     private void Play(GameObject go)

@@ -91,7 +91,7 @@ namespace SuperTreeView
                 UIEvent.SetTextColor();
             }
 
-            mLabelText.color = new Color(1, 1, 1, 1);
+            mLabelText.color = Color.white;
             // Every part must be an integer or int.Parse throws FormatException. Values stay in
             // fields, so with more than four parts the previous click's one, two and three are
             // used.
@@ -228,10 +228,9 @@ namespace SuperTreeView
             movies.SetActive(false);
             webs.SetActive(false);
             websExit.SetActive(false);
-            // TryGetValue overwrites kind. When step is unknown, kind becomes 0, nothing matches, and
-            // every news panel stays hidden with only the browser object active.
-            int kind = 100000;
-            if (JsonData.inforCompanyIDs.TryGetValue(step, out kind)) {
+            // When step is unknown, every news panel stays hidden with only the browser object
+            // active.
+            if (JsonData.inforCompanyIDs.TryGetValue(step, out int kind)) {
                 switch (kind) {
                     case 3:
                     {
@@ -261,7 +260,7 @@ namespace SuperTreeView
                                 }
                                 // Make the browser's RawImage fully opaque white so the page shows
                                 // untinted.
-                                brows.GetComponent<RawImage>().color = new Color(1, 1, 1, 1);
+                                brows.GetComponent<RawImage>().color = Color.white;
 
                                 return;
                             }
@@ -273,10 +272,7 @@ namespace SuperTreeView
                         brows.gameObject.SetActive(false);
                         webs.SetActive(true);
                         MonoSingleton<CompanyWebs>.GetInstance().UpdateImage();
-                        // The empty list is replaced by TryGetValue. On a miss it becomes null but
-                        // is not iterated.
-                        List<JsonData.CompanyInformationTextModel> list = new List<JsonData.CompanyInformationTextModel>();
-                        if (JsonData.inforCompanys.TryGetValue(step, out list)) {
+                        if (JsonData.inforCompanys.TryGetValue(step, out List<JsonData.CompanyInformationTextModel> list)) {
                             foreach (var x in list) {
                                 // Guard against duplicate keys, since Dictionary.Add throws when
                                 // the same image is listed again or the item is clicked twice.
@@ -294,8 +290,7 @@ namespace SuperTreeView
                         brows.gameObject.SetActive(false);
                         movies.SetActive(true);
                         MonoSingleton<CompanyVideos>.GetInstance().UpdateImage();
-                        List<JsonData.CompanyInformationVideoModel> list = new List<JsonData.CompanyInformationVideoModel>();
-                        if (JsonData.inforCompanyVideos.TryGetValue(step, out list)) {
+                        if (JsonData.inforCompanyVideos.TryGetValue(step, out List<JsonData.CompanyInformationVideoModel> list)) {
                             foreach (var x in list) {
                                 if (!JsonData.inforCompanyVideosDir.ContainsKey(JsonData.IP + x.ImgLinkaddress)) {
                                     JsonData.inforCompanyVideosDir.Add(JsonData.IP + x.ImgLinkaddress, x);

@@ -39,10 +39,10 @@ public class Collection : MonoSingleton<Collection>
         switch (i)
         {
             case 0:
-                NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageYangPinCollect.GetInstance().FreshScorllImage, 12, 0, 0, 0, "", 1));
+                NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageYangPinCollect.GetInstance().FreshScrollImage, 12, 0, 0, 0, "", 1));
                 break;
             case 1:
-                NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageHuaWenCollect.GetInstance().FreshScorllImage, 1, 0, 0, 0, "", 1));
+                NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageHuaWenCollect.GetInstance().FreshScrollImage, 1, 0, 0, 0, "", 1));
                 break;
             case 2:
                 NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostColorCard(ColorCardAnalysis, 46, 0, 0));
@@ -54,7 +54,7 @@ public class Collection : MonoSingleton<Collection>
     {
         JsonData.ColorList collects = new JsonData.ColorList();
         collects.data = jsonData.data.FindAll(x => x.isCollect);
-        PageColorCardCollect.GetInstance().FreshScorllImage(collects);
+        PageColorCardCollect.GetInstance().FreshScrollImage(collects);
     }
 
     public void UpdateImageYangPin()

@@ -111,7 +111,7 @@ public class ColorCard : MonoSingleton<ColorCard>
     }
 
     /// <summary>
-    /// Clears the pool before the page pushes the new entries in through FreshScorllImageData.
+    /// Clears the pool before the page pushes the new entries in through FreshScrollImageData.
     /// </summary>
     public void UpdateColorCard(JsonData.ColorList colorData)
     {
@@ -119,14 +119,14 @@ public class ColorCard : MonoSingleton<ColorCard>
 
         popObj.SetActive(false);
         colorObj.SetActive(true);
-        PageColorCard.GetInstance().FreshScorllImage(colorData);
+        PageColorCard.GetInstance().FreshScrollImage(colorData);
 
     }
     /// <summary>
     /// 接受色卡数据传值
     /// </summary>
     /// <param name="obj"></param>
-    public void FreshScorllImageData(JsonData.ColorData obj)
+    public void FreshScrollImageData(JsonData.ColorData obj)
     {
 
         // Entries with a colour value fill the slot at once. Image entries return without

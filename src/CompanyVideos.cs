@@ -13,7 +13,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
     /// 增加企业风采里面的数据
     /// </summary>
     /// <param name="data"></param>
-    public void AddScorllImage(DownLoadManager.DownCache data)
+    public void AddScrollImage(DownLoadManager.DownCache data)
     {
         GameObject go = Instantiate(uiPrefab);
         go.transform.parent = parentUi.transform;
@@ -61,7 +61,7 @@ public class CompanyVideos : MonoSingleton<CompanyVideos>
 
     void DownData(DownLoadManager.DownCache data)
     {
-        AddScorllImage(data);
+        AddScrollImage(data);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public class CompanyWebs : MonoSingleton<CompanyWebs>
     /// 增加企业风采里面的数据
     /// </summary>
     /// <param name="data"></param>
-    public void AddScorllImage(DownLoadManager.DownCache data)
+    public void AddScrollImage(DownLoadManager.DownCache data)
     {
         GameObject go = Instantiate(uiPrefab);
         go.transform.parent = parentUi.transform;
@@ -34,7 +34,7 @@ public class CompanyWebs : MonoSingleton<CompanyWebs>
 
     void DownData(DownLoadManager.DownCache data)
     {
-        this.AddScorllImage(data);
+        this.AddScrollImage(data);
     }
 
     /// <summary>

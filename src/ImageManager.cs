@@ -90,9 +90,9 @@ public class ImageManager : MonoSingleton<ImageManager>
         }
 
         // Listeners use this to refresh their own favourite markers.
-        if (UIEvent.JudgetCollection != null)
+        if (UIEvent.JudgeCollection != null)
         {
-            UIEvent.JudgetCollection();
+            UIEvent.JudgeCollection();
         }
     }
 

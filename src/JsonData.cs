@@ -41,9 +41,9 @@ public static class JsonData
 
     public static MathType mathType = MathType.YangPin;
     public static bool isHuaWen = true;
-    public static bool isYangPing = true;
+    public static bool isYangPin = true;
     public static int stepCount;
-    public static ThreeData jsonDataProoging;
+    public static ThreeData jsonDataProofing;
 
     /// <summary>
     /// Full image url (IP+ImgUrl) to its material

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The main window root. It loads the company news and the menu, builds the tree from the menu and
-/// raises ShowFalstData. It owns the pattern grid slots and fills the sample grid's; a click on a
+/// raises ShowFirstData. It owns the pattern grid slots and fills the sample grid's; a click on a
 /// filled tile opens the detail panel, and a tile's ContrastBtn adds it to the compare bar.
 /// </summary>
 public class MainWindow : MonoSingleton<MainWindow>
@@ -77,9 +77,9 @@ public class MainWindow : MonoSingleton<MainWindow>
             item.GetComponent<ItemScript1>().SetItemInfo(x.Icon, JsonData.isChinese ? x.Name : x.Name_English, x.Data);
             items[x.Data] = item;
         }
-        if (UIEvent.ShowFalstData != null)
+        if (UIEvent.ShowFirstData != null)
         {
-            UIEvent.ShowFalstData();
+            UIEvent.ShowFirstData();
         }
     }
 

@@ -13,12 +13,12 @@ public class Move : MonoBehaviour
     float ySpeed = 200.0f;
     float zSpeed = 40.0f;
 
-    float maxDistence = 10.0f;
+    float maxDistance = 10.0f;
 
     float x = 0.0f;
     float y = 0.0f;
-    float normalDistence = 0.0f;
-    float minDistence = 0.0f;
+    float normalDistance = 0.0f;
+    float minDistance = 0.0f;
 
     float s;
 

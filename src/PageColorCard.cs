@@ -72,7 +72,7 @@ public class PageColorCard : MonoSingleton<PageColorCard>
         pageCount.text = "0/0";
     }
 
-    public void FreshScorllImage(JsonData.ColorList jsonData)
+    public void FreshScrollImage(JsonData.ColorList jsonData)
     {
         // Items are copied into this object's own list, so paging does not follow later changes to
         // jsonData.data.
@@ -120,7 +120,7 @@ public class PageColorCard : MonoSingleton<PageColorCard>
         {
             if (i >= cout)
                 break;
-            ColorCard.GetInstance().FreshScorllImageData(data.data[i]);
+            ColorCard.GetInstance().FreshScrollImageData(data.data[i]);
         }
         pages.SetActive(true);
     }

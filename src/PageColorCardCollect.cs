@@ -72,7 +72,7 @@ public class PageColorCardCollect : MonoSingleton<PageColorCardCollect>
         pageCount.text = "0/0";
     }
 
-    public void FreshScorllImage(JsonData.ColorList jsonData)
+    public void FreshScrollImage(JsonData.ColorList jsonData)
     {
         // Copies the incoming cards into this object's own list and returns to page 1.
         data.data.Clear();

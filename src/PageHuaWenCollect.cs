@@ -78,7 +78,7 @@ public class PageHuaWenCollect : MonoSingleton<PageHuaWenCollect>
     /// 获取首页图片
     /// </summary>
     /// <param name="jsonData"></param>
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -79,7 +79,7 @@ public class PageHuaWenSearch : MonoSingleton<PageHuaWenSearch>
     /// 获取首页图片
     /// </summary>
     /// <param name="jsonData"></param>
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -73,7 +73,7 @@ public class PageLinYu : MonoSingleton<PageLinYu>
         pageCount.text = "0/0";
     }
 
-    public void FreshScorllImage(JsonData.MaterialcategoryBookModelData jsonData)
+    public void FreshScrollImage(JsonData.MaterialcategoryBookModelData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -83,7 +83,7 @@ public class PageYangPin : MonoSingleton<PageYangPin>
         pageCount.text = "0/0";
     }
 
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -82,7 +82,7 @@ public class PageYangPinCollect : MonoSingleton<PageYangPinCollect>
         pageCount.text = "0/0";
     }
 
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

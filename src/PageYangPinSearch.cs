@@ -82,7 +82,7 @@ public class PageYangPinSearch : MonoSingleton<PageYangPinSearch>
         MainWindow.UpdateImage();
     }
 
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -30,12 +30,12 @@ public class SearchCard : MonoSingleton<SearchCard>
         if (JsonData.mathType == JsonData.MathType.HuaWen)
         {
             PageYangPinSearch.GetInstance().pages.SetActive(false);
-            NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageHuaWenSearch.GetInstance().FreshScorllImage, 1, 0, 0, 0, keyword, 0));
+            NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageHuaWenSearch.GetInstance().FreshScrollImage, 1, 0, 0, 0, keyword, 0));
         }
         else
         {
             PageHuaWenSearch.GetInstance().pages.SetActive(false);
-            NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageYangPinSearch.GetInstance().FreshScorllImage, 12, 0, 0, 0, keyword, 0));
+            NetWork.GetInstance().StartCoroutine(NetWork.GetInstance().PostMaterialModel(PageYangPinSearch.GetInstance().FreshScrollImage, 12, 0, 0, 0, keyword, 0));
         }
     }
 

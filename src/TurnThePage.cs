@@ -83,7 +83,7 @@ public class TurnThePage : MonoSingleton<TurnThePage>
         MainWindow.UpdateImage();
     }
 
-    public void FreshScorllImage(JsonData.ThreeData jsonData)
+    public void FreshScrollImage(JsonData.ThreeData jsonData)
     {
         data.Clear();
         nowPage = 1;

@@ -12,7 +12,7 @@ public static class UIEvent
     /// <summary>
     /// A favourite changed in the detail panel
     /// </summary>
-    public static Action JudgetCollection;
+    public static Action JudgeCollection;
     /// <summary>
     /// Every tree label goes back to blue
     /// </summary>
@@ -20,5 +20,5 @@ public static class UIEvent
     /// <summary>
     /// The tree is built: the panels wake and the first section opens
     /// </summary>
-    public static Action ShowFalstData;
+    public static Action ShowFirstData;
 }

@@ -56,14 +56,14 @@ namespace Tests
             Until(() => Names("ColorContent").Length == 4);
             ColorCard cards = ColorCard.GetInstance();
             cards.Init();
-            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "91", ColourAtlaName = "甲", ColourAtlaName_English = "Jia", ColourValue = "#112233" });
-            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "92", ColourAtlaName = "乙", ColourValue = "#112233" });
-            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "93", ColourAtlaName = "Bing", ColourAtlaName_English = "Bing", ColourValue = "#112233" });
-            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "94", ColourValue = "#112233" });
+            cards.FreshScrollImageData(new JsonData.ColorData { ColourAtlaId = "91", ColourAtlaName = "甲", ColourAtlaName_English = "Jia", ColourValue = "#112233" });
+            cards.FreshScrollImageData(new JsonData.ColorData { ColourAtlaId = "92", ColourAtlaName = "乙", ColourValue = "#112233" });
+            cards.FreshScrollImageData(new JsonData.ColorData { ColourAtlaId = "93", ColourAtlaName = "Bing", ColourAtlaName_English = "Bing", ColourValue = "#112233" });
+            cards.FreshScrollImageData(new JsonData.ColorData { ColourAtlaId = "94", ColourValue = "#112233" });
             Assert.Equal(new[] { "Jia", "甲", "乙No Data", "乙", "Bing" }, new[] { JsonData.ImageNames["甲"], JsonData.ImageNames["Jia"], JsonData.ImageNames["乙"], JsonData.ImageNames["乙No Data"], JsonData.ImageNames["Bing"] });
             Assert.Equal(new[] { "甲", "乙", "Bing", "No Data" }, Names("ColorContent"));
             Assert.Equal(94, Get<ColorCardBtn>("No Data").ColourAtlaId);
-            cards.FreshScorllImageData(new JsonData.ColorData { ColourAtlaId = "95", ColourImg = "/Image/colour_8_200x200.png" });
+            cards.FreshScrollImageData(new JsonData.ColorData { ColourAtlaId = "95", ColourImg = "/Image/colour_8_200x200.png" });
             Until(() => Names("ColorContent").Length == 5);
             Assert.Equal("No Data", Names("ColorContent")[4]);
         }

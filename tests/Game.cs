@@ -27,12 +27,12 @@ namespace Tests
             JsonData.ColorIsCollects.Clear();
             JsonData.ImageNames.Clear();
             JsonData.stepCount = 0;
-            JsonData.isHuaWen = JsonData.isYangPing = true;
+            JsonData.isHuaWen = JsonData.isYangPin = true;
             JsonData.isChinese = English == false;
             JsonData.Viewguideprice = true;
             JsonData.Viewpricerange = false;
             Scene.Build();
-            // Every top item answers ShowFalstData, so the sample books load once per top item.
+            // Every top item answers ShowFirstData, so the sample books load once per top item.
             Until(() => Names("样品/YangPin/Grid").Length == 4);
             Commands.Wait(0.3f);
             Until(() => Names("样品/YangPin/Grid").Length == 4);

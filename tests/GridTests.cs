@@ -35,7 +35,7 @@ namespace Tests
             Do("type 样品/YangPin/Pages/InputPage 3", "click 样品/YangPin/Pages/GoBtn");
             Until(() => Names("样品/YangPin/Grid").Length == 1);
             Assert.Equal(Url("yp209_640x480.png"), Names("样品/YangPin/Grid")[0]);
-            PageYangPin.GetInstance().FreshScorllImage(new JsonData.ThreeData());
+            PageYangPin.GetInstance().FreshScrollImage(new JsonData.ThreeData());
             Do("click 样品/YangPin/Pages/DownBtn");
             Assert.Empty(Names("样品/YangPin/Grid"));
             Assert.Equal("0/0", Shown("样品/YangPin/Pages/PageCount"));
@@ -70,15 +70,15 @@ namespace Tests
             data.data.Add(new JsonData.MaterialModel());
             JsonData.MaterialModel first = JsonData.cacheData[Url("hw101_300x400.png")];
             data.data.Add(new JsonData.MaterialModel { id = 99, ImgUrl = "/Image/hw101_300x400.png" });
-            TurnThePage.GetInstance().FreshScorllImage(data);
+            TurnThePage.GetInstance().FreshScrollImage(data);
             Assert.Equal("1/3", Shown("花纹/Pages/PageCount"));
             Assert.Same(first, JsonData.cacheData[Url("hw101_300x400.png")]);
             Assert.False(JsonData.cacheData.ContainsKey(JsonData.IP + "/a.b"));
             data.data.RemoveRange(8, 3);
-            TurnThePage.GetInstance().FreshScorllImage(data);
+            TurnThePage.GetInstance().FreshScrollImage(data);
             Assert.Equal("1/2", Shown("花纹/Pages/PageCount"));
             data.data.Clear();
-            TurnThePage.GetInstance().FreshScorllImage(data);
+            TurnThePage.GetInstance().FreshScrollImage(data);
             Assert.Equal("0/0", Shown("花纹/Pages/PageCount"));
         }
 

@@ -132,7 +132,7 @@ namespace SuperTreeView
                         JsonData.stepCount = 0;
                         JsonData.contrastTexture.Clear();
                         JsonData.isHuaWen  = false;
-                        JsonData.isYangPing = true;
+                        JsonData.isYangPin = true;
                     }
                     // subjects is indexed up to 6, so the list needs at least seven entries in
                     // this order: patterns, sample books, color cards, 59, news, collections, 58.
@@ -142,10 +142,10 @@ namespace SuperTreeView
                     break;
                 case 12:
                     JsonData.mathType = JsonData.MathType.YangPin;
-                    if (JsonData.isYangPing) {
+                    if (JsonData.isYangPin) {
                         JsonData.stepCount = 0;
                         JsonData.contrastTexture.Clear();
-                        JsonData.isYangPing = false;
+                        JsonData.isYangPin = false;
                         JsonData.isHuaWen  = true;
                     }
                     subjects[1].SetActive(true);
@@ -308,18 +308,18 @@ namespace SuperTreeView
         #region 数据解析
 
         private void PostMaterialModelAnalysis(JsonData.ThreeData jsonData) {
-            JsonData.jsonDataProoging = jsonData;
+            JsonData.jsonDataProofing = jsonData;
             MainWindow.UpdateImage();
-            MonoSingleton<TurnThePage>.GetInstance().FreshScorllImage(jsonData);
+            MonoSingleton<TurnThePage>.GetInstance().FreshScrollImage(jsonData);
         }
 
         private void PostMaterialModelAnalysisYangPin(JsonData.ThreeData jsonData) {
-            JsonData.jsonDataProoging = jsonData;
-            MonoSingleton<PageYangPin>.GetInstance().FreshScorllImage(jsonData);
+            JsonData.jsonDataProofing = jsonData;
+            MonoSingleton<PageYangPin>.GetInstance().FreshScrollImage(jsonData);
         }
 
         private void PostMaterialModelAnalysisLinYu(JsonData.MaterialcategoryBookModelData jsonData) {
-            MonoSingleton<PageLinYu>.GetInstance().FreshScorllImage(jsonData);
+            MonoSingleton<PageLinYu>.GetInstance().FreshScrollImage(jsonData);
         }
         
         private void PostMaterialModelAnalysisColorCard(JsonData.ColorList jsonData) {
@@ -363,16 +363,16 @@ namespace SuperTreeView
 
         /// <summary>
         /// Subscribing in OnEnable and unsubscribing in OnDisable keeps one handler per enabled
-        /// item. Disabled items get neither the label reset nor ShowFalstData.
+        /// item. Disabled items get neither the label reset nor ShowFirstData.
         /// </summary>
         void OnEnable() {
             UIEvent.SetTextColor += SetTextColor;
-            UIEvent.ShowFalstData += OnInit;
+            UIEvent.ShowFirstData += OnInit;
         }
 
         void OnDisable() {
             UIEvent.SetTextColor -= SetTextColor;
-            UIEvent.ShowFalstData -= OnInit;
+            UIEvent.ShowFirstData -= OnInit;
         }
 
         /// <summary>
